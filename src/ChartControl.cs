@@ -37,7 +37,7 @@ namespace ElriBex.ChartControl
 		protected NodeList		  nodeList = new NodeList();
 
         /// <summary>コネクタを管理するリスト</summary>
-        protected ConnectorList conList;
+        protected ConnectorList conList = new ConnectorList();
 		#endregion
 
 		#region 各フラグ＆インスタンス
