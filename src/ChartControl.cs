@@ -702,6 +702,8 @@ namespace ElriBex.ChartControl
 
                     NodeList.Add(node);
 				}
+				//親ノードを戻す
+				NodeList.RestoreParent();
 
 
 				//コネクタリストを再登録
@@ -748,6 +750,8 @@ namespace ElriBex.ChartControl
 
 				NodeList.Add(node);
 			}
+			//親ノードを戻す
+			NodeList.RestoreParent();
 
 
 			//コネクタリストを再登録

@@ -730,15 +730,17 @@ namespace ElriBex.ChartControl.Nodes
 		/// <returns></returns>
 		public virtual object Clone()
 		{
-			// The copy keeps size, children and fore/selected colors; location, ID and back color
-			// are not copied, and children are cloned with their IDs, so each added clone must
-			// already have a non-empty ID.
+			// The copy keeps ID, location, size, children and colors; children are cloned with
+			// their IDs, so AddChild accepts them.
 			Node node = new Node();
+			node.ID = this.ID;
+			node.Location = this.Location;
 			node.Size = this.Size;
 			foreach(Node tmp in this.Child)
 				node.AddChild((Node)tmp.Clone());
 
 			node.ForeColor = this.ForeColor;
+			node.BackColor = this.BackColor;
 			node.SelectedColor = this.SelectedColor;
 
 			return node;

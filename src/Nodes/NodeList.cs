@@ -316,24 +316,14 @@ namespace ElriBex.ChartControl.Nodes
 		{
 			Node retNode = null;
 			Node tmpNode = null;
-			if(node.NodeContains(pt))
+			if(node.NodeContains(pt) && !exceptNodeList.Contains(node))
 			{
-				// An empty exceptNodeList never marks the node as hit, and with several entries
-				// the node is kept as soon as it differs from any one of them.
-				foreach(object exceptObjNode in exceptNodeList)
-				{
-					if(!node.Equals(exceptObjNode))
-					{
-						retNode = node;
-					}
-				}
+				retNode = node;
 			}
 
 			foreach(Node child in node.Child)
 			{
-				// Children are checked with the plain overload, so they are not filtered by
-				// exceptNodeList.
-				tmpNode = checkContain(child, pt);
+				tmpNode = checkContain(child, pt, exceptNodeList);
 				if(tmpNode != null){
 					retNode = tmpNode;
 				}
