@@ -561,7 +561,7 @@ namespace ElriBex.ChartControl.Connectors
 		virtual public void Draw( Graphics g)
 		{
 			// A new Pen is created on every call.
-			Pen pen = new Pen( connectorColor, lineWidth);
+			Pen pen = new Pen( selected ? selectedColor : connectorColor, lineWidth);
 			g.DrawLine( pen, ConnectFromPoint, ConnectToPoint);
 		}
 
