@@ -83,7 +83,18 @@ namespace ElriBex.ChartControl.Example
 				chart.Update();
 			}));
 			menu.DropDownItems.Add(Item("Save", Keys.Control | Keys.S, item => chart.SaveToXML(file, types)));
-			menu.DropDownItems.Add(Item("Load", Keys.Control | Keys.O, item => chart.LoadFromXML(file, types)));
+			menu.DropDownItems.Add(Item("Load", Keys.Control | Keys.O, item =>
+			{
+				//ファイルが無ければライブラリのメッセージを見せ、チャートはそのまま
+				try
+				{
+					chart.LoadFromXML(file, types);
+				}
+				catch(IOException ex)
+				{
+					MessageBox.Show(ex.Message);
+				}
+			}));
 			menu.DropDownItems.Add(Item("Save image", Keys.Control | Keys.I,
 				item => chart.saveImageToFile(Path.ChangeExtension(file, ".png"))));
 			MenuStrip strip = new MenuStrip();
