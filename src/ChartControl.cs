@@ -220,9 +220,11 @@ namespace ElriBex.ChartControl
 		private void ChartControl_Resize(object sender, System.EventArgs e)
 		{
 			//バッファ領域設定
-            graphicsManager.CreateBuffer(this.CreateGraphics(), this.Size.Width, this.Size.Height);
+            using(Graphics screen = this.CreateGraphics())
+                graphicsManager.CreateBuffer(screen, this.Size.Width, this.Size.Height);
             // Every resize replaces g with a new Graphics, so PageScale and SmoothingMode are set
             // again here. Without this, Update would draw unscaled after a resize.
+            if(g != null) g.Dispose();
             g = this.CreateGraphics();
 			g.PageScale = drawScale;
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -637,6 +639,7 @@ namespace ElriBex.ChartControl
 				{
 					components.Dispose();
 				}
+				if (g != null) g.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -787,7 +790,7 @@ namespace ElriBex.ChartControl
 			if(graphicsManager.IsDraw()) 
 			{
                 //グラフィックのクリア
-                graphicsManager.g.FillRectangle(new SolidBrush(SystemColors.Window), 
+                graphicsManager.g.FillRectangle(SystemBrushes.Window, 
 					0, 0, this.Width, this.Height);
 
 				//コネクタの描画
@@ -861,6 +864,7 @@ namespace ElriBex.ChartControl
 
 			//エリアの描画
 			graphicsManager.g.DrawRectangle(p,selectArea);
+			p.Dispose();
 		}
 
 		/// <summary>
@@ -872,6 +876,7 @@ namespace ElriBex.ChartControl
 			//コネクタとする
 			Pen p = new Pen(Color.FromArgb(255,204,0),2);
 			graphicsManager.g.DrawLine(p,mouseDownPt,currentPt);
+			p.Dispose();
 		}
 
 		/// <summary>
@@ -882,11 +887,11 @@ namespace ElriBex.ChartControl
 		public virtual void print(Graphics g, float magnification)
 		{
 			//全体のback color		
-			graphicsManager.g.FillRectangle(new SolidBrush(SystemColors.Window), 
+			g.FillRectangle(new SolidBrush(SystemColors.Window), 
 				this.Location.X, this.Location.Y, this.Width, this.Height);
 
-			// Connectors and nodes are drawn onto the printer Graphics passed in, but the
-			// background is filled on the buffer's Graphics.
+			// The background, connectors and nodes are all drawn onto the printer Graphics passed
+			// in.
 			conList.PrintList(g);
 						
 			nodeList.PrintList(g, magnification);

@@ -488,7 +488,9 @@ namespace ElriBex.ChartControl.Connectors
 			ConnectFromPoint = ptFrom;
 			ConnectToPoint = ptTo;
 			
-			slideConflictConnector();
+			//幅0のノードでは接続点が決まらないので、ずらさない
+			if( recFrom.Width != 0 && recTo.Width != 0)
+				slideConflictConnector();
 		}
 
 		
@@ -560,9 +562,10 @@ namespace ElriBex.ChartControl.Connectors
 		/// <summary>Connectorを描画します。</summary>
 		virtual public void Draw( Graphics g)
 		{
-			// A new Pen is created on every call.
+			// A new Pen is created on every call and disposed after the line is drawn.
 			Pen pen = new Pen( selected ? selectedColor : connectorColor, lineWidth);
 			g.DrawLine( pen, ConnectFromPoint, ConnectToPoint);
+			pen.Dispose();
 		}
 
 		

@@ -63,7 +63,7 @@ namespace ElriBex.ChartControl.Connectors
 			connectorHash.Remove( connector.ID);
 
 			// Handlers run before base.RemoveAt, so the connector is still in the list while they
-			// run. Remove(object) raises no event.
+			// run. Remove(object) raises the event too, as ArrayList.Remove calls RemoveAt.
 			if( DeleteConnector != null)DeleteConnector( this, new DeleteConnectorEventArgs( connector));
 			base.RemoveAt( index);
 		}
@@ -195,12 +195,12 @@ namespace ElriBex.ChartControl.Connectors
 				}
 			}
 			// Only the last line hit is selected and starts dragging, but the count includes every
-			// hit. It is added to selectConnector without checking for duplicates.
+			// hit. It is added to selectConnector only if it is not listed already.
 			if( resultConnector != null)
 			{
 				resultConnector.Selected = true;
 				resultConnector.BeginDrag( point);
-				selectConnector.Add( resultConnector);
+				if( !selectConnector.Contains( resultConnector))selectConnector.Add( resultConnector);
 			}
 
 			return hitCount;

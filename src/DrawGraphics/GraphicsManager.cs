@@ -138,17 +138,17 @@ namespace ElriBex.ChartControl.DrawGraphics
 			if( memoryBitmap != null)
 			{
 				g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-				// A source of width/scale pixels is stretched over drawSrcRec, which zooms by
+				// A source of width/scale pixels is stretched over drawDstRec, which zooms by
 				// drawScale. For example, at scale 2 a 400-pixel wide area shows 200 buffer
 				// pixels.
 				g.DrawImage( 
 					memoryBitmap,
-					drawSrcRec,							//描画先
-					drawSrcRec.Left, drawSrcRec.Top, drawSrcRec.Width / drawScale, drawSrcRec.Height / drawScale, //描画元
+					drawDstRec,							//描画先
+					drawSrcRec.Left, drawSrcRec.Top, drawDstRec.Width / drawScale, drawDstRec.Height / drawScale, //描画元
 					GraphicsUnit.Pixel);
 				// Any part of the destination beyond the scaled image is filled light gray, so
 				// stale pixels do not show at its right or bottom edge.
-				if( drawDstRec.Width > drawSrcRec.Width * drawScale)g.FillRectangle( Brushes.LightGray, drawSrcRec.Width * drawScale, 0f,  drawDstRec.Width - drawSrcRec.Width * drawScale, drawSrcRec.Height);
+				if( drawDstRec.Width > drawSrcRec.Width * drawScale)g.FillRectangle( Brushes.LightGray, drawSrcRec.Width * drawScale, 0f,  drawDstRec.Width - drawSrcRec.Width * drawScale, drawDstRec.Height);
 				if( drawDstRec.Height > drawSrcRec.Height * drawScale)g.FillRectangle( Brushes.LightGray, 0f, drawSrcRec.Height * drawScale,  drawSrcRec.Width * drawScale, drawDstRec.Height - drawSrcRec.Height * drawScale);
 			}
 		}

@@ -173,6 +173,7 @@ namespace ElriBex.ChartControl.Nodes
 			set
 			{
 				// Dropping the cached image makes the next draw pick up the new color.
+				if(image != null)image.Dispose();
 				image = null;
 				foreColor = value;
 				// An empty color leaves the stored ARGB unchanged, so a later resotreColors brings
@@ -190,6 +191,7 @@ namespace ElriBex.ChartControl.Nodes
 			get{return backColor;}
 			set
 			{
+				if(image != null)image.Dispose();
 				image = null;
 				backColor = value;
 				if(backColor.IsEmpty == false)backColorARGB = backColor.ToArgb();
@@ -205,6 +207,7 @@ namespace ElriBex.ChartControl.Nodes
 			get{return selectedColor;}
 			set
 			{
+				if(image != null)image.Dispose();
 				image = null;
 				selectedColor = value;
 				if(selectedColor.IsEmpty == false)selectedColorARGB = selectedColor.ToArgb();
@@ -717,8 +720,7 @@ namespace ElriBex.ChartControl.Nodes
 		{
 			if(image != null)
 			{
-				// The cached image is disposed here, while the color setters only drop the
-				// reference.
+				// The cached image is disposed here, as in the color setters.
 				image.Dispose();
 				image = null;
 			}

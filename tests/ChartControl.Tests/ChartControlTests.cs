@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ElriBex.ChartControl.Connectors;
+using ElriBex.ChartControl.DrawGraphics;
 using ElriBex.ChartControl.Events;
 using ElriBex.ChartControl.Nodes;
 using Xunit;
@@ -116,6 +117,19 @@ namespace ElriBex.ChartControl.Tests
 			Click(110, 15);
 			Assert.Same(b, clicked);
 			Assert.True(b.Selected);
+
+			// 描画先が描画元より大きいとき、縮めた絵の外は描画先の全体が灰色
+			GraphicsManager manager = new GraphicsManager();
+			manager.CreateBuffer(null, 100, 100);
+			manager.g.Clear(Color.Red);
+			using(Bitmap screen = new Bitmap(300, 200))
+			{
+				using(Graphics g = Graphics.FromImage(screen))
+					manager.Draw(g, new Rectangle(0, 0, 300, 200), new Rectangle(0, 0, 100, 100), 0.5f);
+				Assert.Equal(Color.Red.ToArgb(), screen.GetPixel(20, 20).ToArgb());
+				Assert.Equal(Color.LightGray.ToArgb(), screen.GetPixel(80, 20).ToArgb());
+				Assert.Equal(Color.LightGray.ToArgb(), screen.GetPixel(200, 150).ToArgb());
+			}
 		}
 
 		[Fact]

@@ -70,6 +70,18 @@ namespace ElriBex.ChartControl.Tests
 			Assert.Equal(new Point(200, 15), first.ConnectToPoint);
 			Assert.Equal(new Point(60, 10), second.ConnectFromPoint);
 			Assert.Equal(new Point(200, 10), second.ConnectToPoint);
+
+			// 幅0のノードには接続点が決まらないので、ずらさずにそのまま
+			Connector third = new Connector("C3", a, new ZeroWidthNode());
+			third.ConflictCount = 1;
+			third.initConnectPoint();
+			Assert.Equal(new Point(-1, -1), third.ConnectFromPoint);
+		}
+
+		/// <summary>幅0の大きさを返すノード</summary>
+		class ZeroWidthNode : Node
+		{
+			public override Size Size { get { return new Size(0, 30); } set {} }
 		}
 
 		[Fact]
