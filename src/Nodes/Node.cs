@@ -173,8 +173,7 @@ namespace ElriBex.ChartControl.Nodes
 			set
 			{
 				// Dropping the cached image makes the next draw pick up the new color.
-				if(image != null)image.Dispose();
-				image = null;
+				Invalidate();
 				foreColor = value;
 				// An empty color leaves the stored ARGB unchanged, so a later resotreColors brings
 				// back the previous color.
@@ -191,8 +190,7 @@ namespace ElriBex.ChartControl.Nodes
 			get{return backColor;}
 			set
 			{
-				if(image != null)image.Dispose();
-				image = null;
+				Invalidate();
 				backColor = value;
 				if(backColor.IsEmpty == false)backColorARGB = backColor.ToArgb();
 			}
@@ -207,8 +205,7 @@ namespace ElriBex.ChartControl.Nodes
 			get{return selectedColor;}
 			set
 			{
-				if(image != null)image.Dispose();
-				image = null;
+				Invalidate();
 				selectedColor = value;
 				if(selectedColor.IsEmpty == false)selectedColorARGB = selectedColor.ToArgb();
 			}
@@ -720,7 +717,7 @@ namespace ElriBex.ChartControl.Nodes
 		{
 			if(image != null)
 			{
-				// The cached image is disposed here, as in the color setters.
+				// The color setters call this too, so a new color disposes the cached image.
 				image.Dispose();
 				image = null;
 			}
