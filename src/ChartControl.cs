@@ -243,14 +243,13 @@ namespace ElriBex.ChartControl
 			//ノードがドラッグだったら
 			if(nodeList.EndDragList() != 0)
 			{
-                // In the drag branch, targetNode and sourceNode mean different things in each
-                // case. In connect mode the target is the node under the down point and the source
-                // is the node under the drop point. In a plain drag the target is the node under
-                // the current point and the source is the drop node.
-                Node targetNode;
+                // toNode is the node under the drop point. fromNode is where the gesture began: in
+                // connect mode the node under the down point, in a plain drag the node under the
+                // current point other than toNode.
+                Node fromNode;
 
 				//ドロップ地点にあるオブジェクト
-                Node sourceNode = nodeList.ContainsList(new System.Drawing.Point(e.X,e.Y), mouseDownNode);
+                Node toNode = nodeList.ContainsList(new System.Drawing.Point(e.X,e.Y), mouseDownNode);
 
 				// ダウンが？ ==  アップは？
 				if(mouseDownPt.X == e.X && mouseDownPt.Y == e.Y)
@@ -286,37 +285,37 @@ namespace ElriBex.ChartControl
 				{
 
 					// Connect mode only raises AddConnect when the drop lands on a different node.
-					// A drop on empty space gives a null sourceNode and adds nothing.
-					targetNode = nodeList.ContainsList(mouseDownPt);
+					// A drop on empty space gives a null toNode and adds nothing.
+					fromNode = nodeList.ContainsList(mouseDownPt);
 					//ダウンポイントのオブジェクトとドロップしたオブジェクトが違う場合
-					if (sourceNode != null && !targetNode.Equals(sourceNode) && AddConnect != null)
-						AddConnect(this, new AddConnectorEventArgs(targetNode, sourceNode));
+					if (toNode != null && !fromNode.Equals(toNode) && AddConnect != null)
+						AddConnect(this, new AddConnectorEventArgs(fromNode, toNode));
 				}
 				else
 				{
-                    targetNode = nodeList.ContainsList(currentPt, sourceNode);
+                    fromNode = nodeList.ContainsList(currentPt, toNode);
 
                     // Two or more selected nodes raise NodeMultiDrag. Otherwise a single drop is
-                    // raised only when a target node exists.
+                    // raised only when fromNode exists.
                     ArrayList sourceNodes = NodeList.getSelectList();
 					//複数選択状態で
 					if(sourceNodes.Count >= 2 && NodeMultiDrag != null)
 					{
 						NodeMultiDrag(this,
 							new NodeMultiDragDropEventArgs(
-							targetNode,
-							sourceNode,
+							fromNode,
+							toNode,
 							sourceNodes,
 							e));
 					}
 					//単一
 					else
 					{
-						if(targetNode != null && NodeDragDrop != null)
+						if(fromNode != null && NodeDragDrop != null)
 							NodeDragDrop(this,
 								new NodeDragDropEventArgs(
-								targetNode,
-								sourceNode,
+								fromNode,
+								toNode,
 								e));
 					}
 				}
