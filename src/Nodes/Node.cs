@@ -359,14 +359,13 @@ namespace ElriBex.ChartControl.Nodes
 		{
 			if(IsResize == false)return 0;
 			int ret = 0;
-			// Each edge band is 5 pixels deep; the top band uses N, whose bit is 0x1, so ret++
-			// equals adding RESIZE_SIDE_N.
+			// Each edge band is 5 pixels deep.
 			Rectangle rect = new Rectangle(this.Location ,new Size(this.Size.Width,5));
 
 			//上を重ならないように
 			if(rect.Contains(pt) && (this.ResizeIgnoreSide & RESIZE_SIDE_N) == 0)
 			{
-				ret++;
+				ret += Node.RESIZE_SIDE_N;
 			}
 			//下を重ならないように
 			rect.Location = new Point(this.Left, this.Bottom - 5);
@@ -435,22 +434,20 @@ namespace ElriBex.ChartControl.Nodes
 		{
 			if(isResize == false) return;
 
-			int ptY = pt.Y;
-			int ptX = pt.X;
 			switch(side)
 			{
 				case RESIZE_SIDE_E:
 					//幅を変更
-					this.Size = new Size(this.Size.Width + (ptX - this.Right), this.Size.Height);
+					this.Size = new Size(this.Size.Width + (pt.X - this.Right), this.Size.Height);
 					break;
 				case RESIZE_SIDE_S:
 					//高さを変更
-					this.Size = new Size(this.Size.Width, this.Size.Height + (ptY - this.Bottom));
+					this.Size = new Size(this.Size.Width, this.Size.Height + (pt.Y - this.Bottom));
 					break;
 				case RESIZE_SIDE_E | RESIZE_SIDE_S:
 					//右下
 					//高さ幅を変更
-					this.Size = new Size(this.Size.Width + (ptX - this.Right), this.Size.Height + (ptY - this.Bottom));
+					this.Size = new Size(this.Size.Width + (pt.X - this.Right), this.Size.Height + (pt.Y - this.Bottom));
 					break;
 				// N, W and these combinations make no size change; only E, S and E|S resize.
 				case RESIZE_SIDE_N:
