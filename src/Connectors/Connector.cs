@@ -434,9 +434,9 @@ namespace ElriBex.ChartControl.Connectors
 			// 1000 means "not near". It is returned both outside the box and when the segment has
 			// length zero.
 			float dist = 1000.0f;//最小値を格納する変数
-			float a = (float)p1.X, b = (float)p1.Y;//線分の一端の座標
-			float c = (float)p2.X, d = (float)p2.Y;//線分の一端の座標
-			float x = (float)p3.X, y = (float)p3.Y;//点Pの座標
+			float a = p1.X, b = p1.Y;//線分の一端の座標
+			float c = p2.X, d = p2.Y;//線分の一端の座標
+			float x = p3.X, y = p3.Y;//点Pの座標
 			//点Pが線分の範囲になければ終了
 			if( x < Math.Min( a, c) - 10 || 
 				x > Math.Max( a, c) + 10 || 
@@ -445,12 +445,12 @@ namespace ElriBex.ChartControl.Connectors
 
 				return 1000;//線分の範囲外にあったとき
 		
-			// The vertical gap to the line at x, measured for non-vertical lines. Line 414 takes
+			// The vertical gap to the line at x, measured for non-vertical lines. The next line takes
 			// the horizontal gap for non-horizontal lines, and the smaller of the two is kept,
 			// which avoids dividing by zero on a vertical or horizontal line. It is not the
 			// perpendicular distance.
 			if( a - c != 0)dist = Math.Abs( ( d - b) / ( c - a) * ( x - a) + ( b - y));
-			if( (float)(b-d) != 0)dist = Math.Min( dist, Math.Abs( ( c - a) / ( d - b) * ( y - b) + (a - x)));
+			if( b - d != 0)dist = Math.Min( dist, Math.Abs( ( c - a) / ( d - b) * ( y - b) + (a - x)));
 
 			return dist;
 		}
@@ -471,7 +471,7 @@ namespace ElriBex.ChartControl.Connectors
 				connectorColor = Color.FromArgb(connectorColorARGB);
 		}
 
-		/// <summary>conenctFromPointなどを初期化します。</summary>
+		/// <summary>connectFromPointなどを初期化します。</summary>
 		virtual public void initConnectPoint()
 		{
 			// Recomputes the end points from the current node rectangles, then applies the overlap

@@ -180,7 +180,7 @@ namespace ElriBex.ChartControl.Connectors
 		}
 
 		/// <summary>ドラッグ用コネクタ上の座標を含むかどうかを取得します。</summary>
-		/// <returns>含んだノードの数を coonectorの座標判定数を返す</returns>
+		/// <returns>含んだノードの数を connectorの座標判定数を返す</returns>
 		public int ContainsDragList( Point point)
 		{
 			int hitCount = 0;
