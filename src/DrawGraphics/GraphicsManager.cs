@@ -6,13 +6,13 @@ namespace ElriBex.ChartControl.DrawGraphics
 	///<summary>チャート描画管理クラス</summary>
 	/// 
 	///<remarks>
-	/// バッファダブルバッファリングする要素を描画する際、Galdero.Draw( Gaphics g)で呼び出すとダブルバッファリングし描画します。
+	/// バッファダブルバッファリングする要素を描画する際、Galdero.Draw( Graphics g)で呼び出すとダブルバッファリングし描画します。
 	/// 
 	/// 使い方
 	///1)ダブルバッファリングする場合は、要素描画処理の段階でGraphicsManagerクラスインスタンスを生成してください。
 	///  GraphicsManager gmgr = new GraphicsManager();
 	/// 
-	///	2)Elemetクラスを継承していない場合はGaphics gmgr.CreateBuffer( Gaphics g, int width, int heigh)を呼び出す
+	///	2)Elemetクラスを継承していない場合はGraphics gmgr.CreateBuffer( Graphics g, int width, int height)を呼び出す
 	/// GraphicsManagerクラスのCreateBufferメソッド
 	/// このメソッドでは、引数で渡された画面のgraphicsと画面の幅と高さを指定して描画するバッファを作成しgraphicsで渡してください。
 	/// 
