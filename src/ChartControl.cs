@@ -692,44 +692,9 @@ namespace ElriBex.ChartControl
 			SaveObject obj = new SaveObject();
 			if(obj.readXml(filename, et))
 			{
-				//ノードリストを再登録
-				NodeList.Clear();
-				// Restored colors are rebuilt before the node is added, because color attributes
-				// are not taken directly from the XML.
-				foreach(Node node in obj.nodeList)
-				{
-					//特殊な属性を持つオブジェクトを作成する
-					//Colorなど
-					node.resotreColors();
-
-                    NodeList.Add(node);
-				}
-				//親ノードを戻す
-				NodeList.RestoreParent();
-
-
-				//コネクタリストを再登録
-				ConnectorList.Clear();
-				// Nodes must be reloaded before connectors, because each connector's From and To
-				// are swapped for the reloaded node objects with the same ID.
-				foreach(Connector con in obj.connectorList)
-				{
-					//特殊な属性を持つオブジェクトを作成する
-					//Colorなど
-					con.resotreColors();
-
-					//From/Toのオブジェクトを再取得
-					Node from = NodeList.FindNode(con.From.ID);
-					// FindNode may find no node for an ID, leaving the endpoint as whatever
-					// FindNode returns.
-					Node to   = NodeList.FindNode(con.To.ID);
-
-					//入替え
-					con.From = from;
-					con.To   = to;
-
-					ConnectorList.Add(con);
-				}
+				//ノードとコネクタを再登録し、再描画する
+				LoadFromSaveObject(obj);
+				return;
 			}
 			// Redraws even when readXml fails, so the current diagram is shown unchanged.
 			Update();
@@ -744,6 +709,8 @@ namespace ElriBex.ChartControl
 		{
 			//ノードリストを再登録
 			NodeList.Clear();
+			// Restored colors are rebuilt before the node is added, because color attributes
+			// are not taken directly from the XML.
 			foreach(Node node in so.nodeList)
 			{
 				//特殊な属性を持つオブジェクトを作成する
@@ -758,6 +725,8 @@ namespace ElriBex.ChartControl
 
 			//コネクタリストを再登録
 			ConnectorList.Clear();
+			// Nodes must be reloaded before connectors, because each connector's From and To
+			// are swapped for the reloaded node objects with the same ID.
 			foreach(Connector con in so.connectorList)
 			{
 				//特殊な属性を持つオブジェクトを作成する
@@ -766,6 +735,8 @@ namespace ElriBex.ChartControl
 
 				//From/Toのオブジェクトを再取得
 				Node from = NodeList.FindNode(con.From.ID);
+				// FindNode may find no node for an ID, leaving the endpoint as whatever
+				// FindNode returns.
 				Node to   = NodeList.FindNode(con.To.ID);
 
 				//入替え
